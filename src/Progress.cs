@@ -14,6 +14,7 @@ namespace CCopy
     {
         private ProgressBar progress_progressBar;
         private System.Threading.Thread thread;
+        private string destinationPath;
 
         protected override void Dispose(bool disposing)
         {
@@ -74,6 +75,7 @@ namespace CCopy
             {
                 XmlDocument document = new XmlDocument();
                 document.Load(@"CCopy.xml");
+                this.destinationPath = Path.GetFullPath(document.SelectSingleNode(@"ccopy/destination").InnerText).TrimEnd(Path.DirectorySeparatorChar);
 
                 // Each file element gives one full pass over the source tree with that pattern.
                 foreach (XmlNode file in document.SelectSingleNode(@"ccopy/files").ChildNodes)
@@ -101,8 +103,8 @@ namespace CCopy
         }
 
         /// <summary>
-        /// Copies files matching the pattern, then recurses into every subfolder, creating each
-        /// target folder first, even when nothing in it matches.
+        /// Copies files matching the pattern, then recurses into every subfolder but the
+        /// destination, creating each target folder first, even when nothing in it matches.
         /// </summary>
         private void Copy(DirectoryInfo source, DirectoryInfo destination, string pattern, bool overwrite)
         {
@@ -138,6 +140,13 @@ namespace CCopy
             for (int i = 0; i < subfolders.Length; ++i)
             {
                 DirectoryInfo sourceFolder = subfolders[i];
+
+                // A destination inside the source is not copied into itself.
+                if (sourceFolder.FullName == this.destinationPath)
+                {
+                    continue;
+                }
+
                 this.Copy(sourceFolder, new DirectoryInfo(Path.Combine(destination.FullName, sourceFolder.Name)), pattern, overwrite);
             }
         }

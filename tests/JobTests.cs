@@ -66,7 +66,7 @@ namespace CCopy.Tests
             Directory.CreateDirectory("in/empty");
             this.Write("out/sub/kept.jpg", -1);
             this.Write("out/sub/old.jpg", -3);
-            this.Settings(false);
+            this.Settings(false, "out");
 
             Application.Run(new Progress());
 
@@ -83,11 +83,23 @@ namespace CCopy.Tests
         {
             this.Write("in/a.exe", -2);
             this.Write("out/a.exe", -1);
-            this.Settings(true);
+            this.Settings(true, "out");
 
             Application.Run(new Progress());
 
             Assert.AreEqual("in/a.exe", File.ReadAllText("out/a.exe"));
+        }
+
+        [Test]
+        public void CopyLeavesOutADestinationInsideTheSource()
+        {
+            this.Write("in/sub/b.jpg", -2);
+            this.Settings(true, "in/out");
+
+            Application.Run(new Progress());
+
+            Assert.IsTrue(File.Exists("in/out/sub/b.jpg"));
+            Assert.IsFalse(Directory.Exists("in/out/out"));
         }
 
         /// <summary>
@@ -100,9 +112,9 @@ namespace CCopy.Tests
             File.SetLastWriteTime(path, DateTime.Now.AddHours(hours));
         }
 
-        private void Settings(bool overwrite)
+        private void Settings(bool overwrite, string destination)
         {
-            File.WriteAllText("CCopy.xml", "<ccopy><source>in</source><destination>out</destination><files overwrite=\"" + overwrite + "\"><file>a.exe</file><file>*.jpg</file></files></ccopy>");
+            File.WriteAllText("CCopy.xml", "<ccopy><source>in</source><destination>" + destination + "</destination><files overwrite=\"" + overwrite + "\"><file>a.exe</file><file>*.jpg</file></files></ccopy>");
         }
     }
 }
