@@ -7,7 +7,7 @@ namespace CCopy
     using System.IO;
 
     /// <summary>
-    /// Window with a marquee bar that copies on a worker thread started in the constructor; the
+    /// Window with a marquee bar that copies on a worker thread started once it is shown; the
     /// process exits when that thread finishes.
     /// </summary>
     public class Progress : Form
@@ -49,6 +49,7 @@ namespace CCopy
             base.TopMost = true;
             this.ResumeLayout(false);
             base.FormClosing += new FormClosingEventHandler(this.Progress_FormClosing);
+            base.Shown += new EventHandler(this.Progress_Shown);
         }
 
         private IContainer components = null;
@@ -58,6 +59,12 @@ namespace CCopy
             this.InitializeComponent();
             // Copying runs off the UI thread so the marquee keeps moving.
             thread = new System.Threading.Thread(new System.Threading.ThreadStart(this.BeginCopy));
+        }
+
+        private void Progress_Shown(object sender, EventArgs e)
+        {
+            // Started only once the message loop runs, so that the Application.Exit at the end of
+            // even a short copy finds this window and closes it.
             thread.Start();
         }
 
