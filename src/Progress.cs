@@ -27,7 +27,7 @@ namespace CCopy
 
         private void InitializeComponent()
         {
-            ComponentResourceManager r = new ComponentResourceManager(typeof(Progress));
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(Progress));
             this.progress_progressBar = new ProgressBar();
             this.SuspendLayout();
             this.progress_progressBar.Location = new System.Drawing.Point(12, 12);
@@ -40,7 +40,7 @@ namespace CCopy
             base.ClientSize = new System.Drawing.Size(0x11c, 0x2f);
             base.Controls.Add(this.progress_progressBar);
             base.FormBorderStyle = FormBorderStyle.FixedDialog;
-            base.Icon = (System.Drawing.Icon)r.GetObject("$this.Icon");
+            base.Icon = (System.Drawing.Icon)resources.GetObject("$this.Icon");
             base.MaximizeBox = false;
             base.MinimizeBox = false;
             base.Name = "Progress";
