@@ -32,12 +32,12 @@ namespace CCopy
             this.SuspendLayout();
             this.progress_progressBar.Location = new System.Drawing.Point(12, 12);
             this.progress_progressBar.Name = "progress_progressBar";
-            this.progress_progressBar.Size = new System.Drawing.Size(260, 0x17);
+            this.progress_progressBar.Size = new System.Drawing.Size(260, 23);
             this.progress_progressBar.Style = ProgressBarStyle.Marquee;
             this.progress_progressBar.TabIndex = 0;
             base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
             base.AutoScaleMode = AutoScaleMode.Font;
-            base.ClientSize = new System.Drawing.Size(0x11c, 0x2f);
+            base.ClientSize = new System.Drawing.Size(284, 47);
             base.Controls.Add(this.progress_progressBar);
             base.FormBorderStyle = FormBorderStyle.FixedDialog;
             base.Icon = (System.Drawing.Icon)resources.GetObject("$this.Icon");
